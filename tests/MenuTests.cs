@@ -42,11 +42,16 @@ public class MenuTests : Play
     public void LevelButtonsStartOpenLevelsOnly()
     {
         Click("Play");
+        Assert.True(Object.FindObjectOfType<MenuManager>().popupLevels.activeSelf);
         Assert.False(Program.Click("btnLevel2"));
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
-        Click("btnLevel1");
+        PlayerPrefs.SetInt("levelStars1", 1);
+        SceneManager.LoadScene("Menu");
+        Engine.Frame();
+        Click("Play");
+        Click("btnLevel2");
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
-        Assert.Equal(1, PlayerPrefs.GetInt("levelCurrent"));
+        Assert.Equal(2, PlayerPrefs.GetInt("levelCurrent"));
     }
 
     [Fact]
@@ -203,7 +208,7 @@ public class MenuTests : Play
         int before = Said.Length;
         SceneManager.LoadScene("Menu");
         Wait(3);
-        Assert.Single(Said.Substring(before).Split('\n').Where(l => l.Contains("interstitial ad shown: crosspromo [time 0, volume 0]")));
+        Assert.Single(Said.Substring(before).Split('\n'), l => l.Contains("interstitial ad shown: crosspromo [time 0, volume 0]"));
         Assert.Equal(1f, AudioListener.volume);
         Assert.Equal(0f, Time.timeScale);
     }
