@@ -70,7 +70,6 @@ public static class Scenes
             item.Money[i] = Label("UpgradePrice" + (i + 1), s, "");
         }
         item.LocationCost = new float[] { 0, 300, 600, 1000 };
-        item.PanelMainMenu = mainMenu;
         MakeRewardButton(s, 0);
         GameObject shopBack = MakeButton("Back", s, () => { shop.SetActive(false); mainMenu.SetActive(true); }).gameObject;
 
