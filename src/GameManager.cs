@@ -269,7 +269,11 @@ public class GameManager: MonoBehaviour
         }
         if (!lose)
         {
-            Player[0].transform.parent.tag = "Player";
+            // A revive keeps the "Legs" tag until Resp restores "Player".
+            if (!IsInvoking("Resp"))
+            {
+                Player[0].transform.parent.tag = "Player";
+            }
             isWatchAdsWindow = false;
             Gametimer += Time.deltaTime;
             PlayerPos = cameraMain.WorldToScreenPoint(Player[Playercurr].transform.position);

@@ -514,8 +514,7 @@ public class ShopItem : MonoBehaviour
     public void SetStart()
     {
         indexItem = 0;
-        buttonNext.gameObject.SetActive(true);
-        buttonPrev.SetActive(false);
+        changeArrows((int)Arrow);
         for (int i = 0; i < ShopItemMassive.Length; i++)
         {
             ShopItemMassive[i].SetActive(false);
@@ -543,8 +542,7 @@ public class ShopItem : MonoBehaviour
     public void SetStart2()
     {
         indexItem3 = 0;
-        buttonNext.gameObject.SetActive(true);
-        buttonPrev.SetActive(false);
+        changeArrows((int)Arrow);
         for (int i = 0; i < ShopItemMassive3.Length; i++)
         {
             ShopItemMassive3[i].SetActive(false);

@@ -293,6 +293,11 @@ public class GameTests : Play
         Assert.True(other == null);
         Assert.Empty(Right.bots);
         Assert.Equal(1f, Time.timeScale);
+        Spawn(Zombie, 0, 1);
+        Wait(0.1f);
+        Assert.False(gm.lose);
+        Wait(2);
+        Assert.Equal("Player", gm.Player[0].transform.parent.tag);
     }
 
     [Fact]
@@ -307,7 +312,7 @@ public class GameTests : Play
         Assert.Contains("rewarded ad shown: default", Said);
         Assert.False(gm.lose);
         Assert.Equal(1f, Time.timeScale);
-        Wait(1);
+        Wait(2);
         Spawn(Zombie, 0, 1);
         Wait(2.1f);
         Click("No");

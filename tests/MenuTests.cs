@@ -160,6 +160,30 @@ public class MenuTests : Play
         Click("Next");
         Click("Locations");
         Assert.Equal(0, shop.indexItem);
+        PlayerPrefs.SetInt("store6", 1);
+        PlayerPrefs.SetInt("loc3", 1);
+        Click("Characters");
+        for (int i = 0; i < 6; i++)
+        {
+            Click("Next");
+        }
+        Click("Locations");
+        Click("Next");
+        Click("Characters");
+        Assert.Null(GameObject.Find("Next"));
+        Click("Locations");
+        for (int i = 0; i < 3; i++)
+        {
+            Click("Next");
+        }
+        Click("Characters");
+        Click("Prev");
+        Click("Locations");
+        Assert.Null(GameObject.Find("Next"));
+        for (int i = 0; i < 3; i++)
+        {
+            Click("Prev");
+        }
         Click("Characters");
         Click("Next");
         Click("Play");

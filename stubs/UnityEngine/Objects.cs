@@ -174,6 +174,8 @@ namespace UnityEngine
         internal bool started;
 
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
+
+        public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.script == this && i.method == methodName);
     }
 
     public class Transform : Component, IEnumerable
