@@ -113,6 +113,8 @@ public class Enemy : MonoBehaviour {
 		particle2.name = "PLRED";
 		col.gameObject.SetActive(false);
 		Destroy(particle2, 2);
+		// The body is now tagged "Legs", so the Legs check below must not run for it.
+		return;
 		}
 		if(col.CompareTag("BordersDestroy"))
 		{

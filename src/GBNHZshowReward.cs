@@ -123,7 +123,7 @@ public class GBNHZshowReward : MonoBehaviour
                 Destroy(this.gameObject);
             }
             // Shows the ad and ends the loading state in the same frame.
-            if (HZIncentivizedAd.IsAvailable())
+            else if (HZIncentivizedAd.IsAvailable())
             {
                 t = updatetime;
                 HZIncentivizedAd.Show();

@@ -34,8 +34,9 @@ public class Lifetime : MonoBehaviour
                 col.GetComponentInChildren<Enemy>().hitpoints = cur;
                 // A kill takes the enemy out of its spawner's bots list before destroying it,
                 // bumps the score text and leaves a death effect tinted with the enemy's color,
-                // which is removed after 2 s.
-                if (cur <= 0)
+                // which is removed after 2 s. An enemy already out of that list was killed this
+                // frame and is not counted again.
+                if (cur <= 0 && col.GetComponentInChildren<Enemy>().sp.bots.Contains(col.gameObject))
                 {
                     col.GetComponentInChildren<Enemy>().sp.bots.Remove(col.gameObject);
                     GameManager.Instance.numberkills++;

@@ -550,7 +550,7 @@ public class ShopItem : MonoBehaviour
         ShopItemMassive3[indexItem3].SetActive(true);
             
         Name2.text = WeaponController.Instance.weaponName;
-        Spent.text = Global.shopit[indexItem3].spent.ToString();
+        Spent.text = LocationCost[indexItem3].ToString();
         Play.SetActive(false);
         Buy.SetActive(true);
     }
