@@ -55,7 +55,7 @@ public class Enemy : MonoBehaviour {
 					transform.GetChild(1).Rotate(Vector3.back, 8.0f);}
 				else {
 				transform.position+= 5*speed*Vector3.right*Time.deltaTime;
-				transform.GetChild(1).transform.Rotate(Vector3.forward, 8.0f);
+				transform.GetChild(1).Rotate(Vector3.forward, 8.0f);
 				}
 			}
 			break;
@@ -97,7 +97,7 @@ public class Enemy : MonoBehaviour {
 
     public void KillBot(){
 		
-		GameObject particle2 = Instantiate(ParticleDeath, transform.position, transform.rotation) as GameObject;
+		GameObject particle2 = Instantiate(ParticleDeath, transform.position, transform.rotation);
 		particle2.GetComponent<ParticleSystem>().startColor = color;
 		Destroy(this.gameObject);
 		// The particle outlives the enemy and is destroyed after 2 s.
@@ -108,7 +108,7 @@ public class Enemy : MonoBehaviour {
 		{GameManager.Instance.lose=true;
 		col.tag="Legs";
 		GameManager.Instance.losetimer = 4;
-		GameObject particle2 = Instantiate(ParticleDeath, col.transform.position, col.transform.rotation) as GameObject;
+		GameObject particle2 = Instantiate(ParticleDeath, col.transform.position, col.transform.rotation);
 		particle2.GetComponent<ParticleSystem>().startColor = Color.red;
 		particle2.name = "PLRED";
 		col.gameObject.SetActive(false);
@@ -120,7 +120,7 @@ public class Enemy : MonoBehaviour {
 		{
 		// Leaves the spawn list before it is destroyed.
 		sp.bots.Remove(this.gameObject);	
-		GameObject particle2 = Instantiate(ParticleDeath, col.transform.position, col.transform.rotation) as GameObject;
+		GameObject particle2 = Instantiate(ParticleDeath, col.transform.position, col.transform.rotation);
 		particle2.GetComponent<ParticleSystem>().startColor = Color.red;
 		Destroy(this.gameObject);
 		Destroy(particle2, 2);
@@ -132,7 +132,7 @@ public class Enemy : MonoBehaviour {
 			if(eType == EnemyType.Zombie)
 			{
 			sp.bots.Remove(this.gameObject);	
-			GameObject particle2 = Instantiate(ParticleDeath, col.transform.position, col.transform.rotation) as GameObject;
+			GameObject particle2 = Instantiate(ParticleDeath, col.transform.position, col.transform.rotation);
 			particle2.GetComponent<ParticleSystem>().startColor = color;
 			GameManager.Instance.numberkills+=1;
 			GameManager.Instance.textScores.text=GameManager.Instance.numberkills.ToString();
@@ -143,7 +143,7 @@ public class Enemy : MonoBehaviour {
 			{   GameManager.Instance.lose = true;
 			GameManager.Instance.losetimer = 4;
 			
-			GameObject particle2 = Instantiate(ParticleDeath, col.transform.position, col.transform.rotation) as GameObject;
+			GameObject particle2 = Instantiate(ParticleDeath, col.transform.position, col.transform.rotation);
 			particle2.GetComponent<ParticleSystem>().startColor = Color.red;
 			col.gameObject.SetActive(false);
 			Destroy(particle2, 2);

@@ -13,7 +13,7 @@ public class GBNHZbtnReward : MonoBehaviour
 
     public void LoadReward()
     {
-        GameObject loader = Instantiate(loaderPrefab) as GameObject;
+        GameObject loader = Instantiate(loaderPrefab);
         GBNHZshowReward reward = loader.GetComponent<GBNHZshowReward>();
         reward.btn = gameObject;
         reward.rewardType = rewardType;

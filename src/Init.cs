@@ -11,9 +11,9 @@ using UnityEngine.SceneManagement;
 [RequireComponent(typeof(EnableMeshCollider))]
 public class Init : MonoBehaviour
 {
-    public List<UnityEngine.GameObject> prefabs;
-    public UnityEngine.Transform[] currentPrefab;
-    public List<UnityEngine.Transform> currentList;
+    public List<GameObject> prefabs;
+    public Transform[] currentPrefab;
+    public List<Transform> currentList;
 
     int i = 0;
     int j = 0;
@@ -53,7 +53,7 @@ public class Init : MonoBehaviour
         // OnDestroy sets the scale back to 1.
         Time.timeScale = 0;
         canvas = FindObjectOfType<Canvas>();
-        instLoading = (GameObject)Instantiate(loadingScreen, canvas.transform.position, canvas.transform.rotation) as GameObject;
+        instLoading = Instantiate(loadingScreen, canvas.transform.position, canvas.transform.rotation);
         instLoading.transform.parent = canvas.transform;
 
         Rect rxCanvas = canvas.GetComponent<RectTransform>().rect;
@@ -115,15 +115,15 @@ public class Init : MonoBehaviour
                     // currentList is never cleared and keeps children of earlier prefabs. This
                     // check skips those entries and copies only direct children of the current
                     // prefab.
-                    if (currentPrefab[j].transform.parent == prefabs[i].transform)
+                    if (currentPrefab[j].parent == prefabs[i].transform)
                     {
                         //Инстантиейтим наш префаб
                         GameObject go = Instantiate<GameObject>(currentPrefab[j].gameObject);
                         go.transform.parent = parent.transform;
 
-                        go.transform.localPosition = currentPrefab[j].transform.localPosition;
-                        go.transform.localRotation = currentPrefab[j].transform.localRotation;
-                        go.transform.localScale = currentPrefab[j].transform.localScale;
+                        go.transform.localPosition = currentPrefab[j].localPosition;
+                        go.transform.localRotation = currentPrefab[j].localRotation;
+                        go.transform.localScale = currentPrefab[j].localScale;
 
                         // The delay is reset only after a piece is actually created.
                         timer = timeDelay;
@@ -185,7 +185,7 @@ public class Init : MonoBehaviour
         }
         // The bar shows j against the whole accumulated list. Because j restarts at 0 for each
         // prefab, the fill drops back at the start of every prefab.
-        fill.fillAmount = (float)j / (float)currentList.Count;
+        fill.fillAmount = (float)j / currentList.Count;
     }
     private void OnDestroy()
     {

@@ -41,7 +41,7 @@ public class Lifetime : MonoBehaviour
                     col.GetComponentInChildren<Enemy>().sp.bots.Remove(col.gameObject);
                     GameManager.Instance.numberkills++;
                     GameManager.Instance.textScores.text = (GameManager.Instance.numberkills).ToString();
-                    GameObject go = (GameObject)Instantiate(col.GetComponentInChildren<Enemy>().ParticleDeath, col.transform.position, col.transform.rotation) as GameObject;
+                    GameObject go = Instantiate(col.GetComponentInChildren<Enemy>().ParticleDeath, col.transform.position, col.transform.rotation);
                     go.GetComponent<ParticleSystem>().startColor = col.GetComponentInChildren<Enemy>().color;
                     Destroy(col.gameObject);
                     Destroy(go, 2);

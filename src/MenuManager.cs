@@ -111,7 +111,7 @@ public class MenuManager: MonoBehaviour
 			// minus one.
 			levelButtons[0] = levelButton.GetComponent <LevelButton>();
 			for ( int i = 2; i <= LevelMax; i++ ) {
-				GameObject go = Instantiate( levelButton ) as GameObject;
+				GameObject go = Instantiate( levelButton );
 				// Reparenting keeps the world transform, so the local scale is reset to 1 below.
 				go.transform.parent = panelLevels.transform;
 				go.name = "btnLevel" + i.ToString();

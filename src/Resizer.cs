@@ -16,7 +16,7 @@ public class Resizer : MonoBehaviour {
     /// </summary>
     public void ResizeGUI()
     {
-        k=(float)w/(float)h;
+        k=w/h;
         cw = Screen.width;
         ch = Screen.height;
         ck = cw / ch;

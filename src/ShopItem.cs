@@ -498,7 +498,7 @@ public class ShopItem : MonoBehaviour
 
             ShopItemMassive3[indexItem3].SetActive(true);
 
-            Name2.text = ShopItemMassive3[indexItem3].name.ToString();
+            Name2.text = ShopItemMassive3[indexItem3].name;
             Spent.text = LocationCost[indexItem3].ToString();
             UpdateSliders();
             Play.SetActive(false);
@@ -627,7 +627,7 @@ public class ShopItem : MonoBehaviour
 
             ShopItemMassive3[indexItem3].SetActive(true);
             
-            Name2.text = ShopItemMassive3[indexItem3].name.ToString();
+            Name2.text = ShopItemMassive3[indexItem3].name;
             Spent.text = LocationCost[indexItem3].ToString();
             Play.SetActive(false);
             Buy.SetActive(true);
@@ -651,7 +651,7 @@ public class ShopItem : MonoBehaviour
 
         if (Arrow == Arrows.Location)
         {
-            Name2.text = ShopItemMassive3[indexItem3].name.ToString();
+            Name2.text = ShopItemMassive3[indexItem3].name;
         }
 
         if (Arrow == Arrows.Weapon)

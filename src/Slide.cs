@@ -44,14 +44,14 @@ public class Slide : MonoBehaviour
                     .AddForce(new Vector3(-1, 2, 0) * sensetive);
                 // Close to a 90° turn about Y, facing the jump direction. The negative y below
                 // turns the other way.
-                gm.Player[gm.Playercurr].transform.parent.transform.localRotation =
+                gm.Player[gm.Playercurr].transform.parent.localRotation =
                     new Quaternion(0, 0.7f, 0, 0.7f);
             }
             else
             {
                 gm.Player[gm.Playercurr].transform.parent.GetComponent<Rigidbody>()
                     .AddForce(new Vector3(1, 2, 0) * sensetive);
-                gm.Player[gm.Playercurr].transform.parent.transform.localRotation =
+                gm.Player[gm.Playercurr].transform.parent.localRotation =
                     new Quaternion(0, -0.7f, 0, 0.7f);
             }
 

@@ -54,7 +54,7 @@ public class SpawnPoint : MonoBehaviour {
 			if (Random.RandomRange(0, 100)<persent){
 
 				GameObject st = Instantiate (botsPrefab [Random.RandomRange (0, botsPrefab.Count)],
-				                transform.position, transform.rotation) as GameObject;
+				                transform.position, transform.rotation);
 				if (Rotations != Rotation.IsLeft){
 
 					st.GetComponentInChildren<Enemy>().rotationleft =true;

@@ -48,7 +48,7 @@ public class WeaponController : MonoBehaviour
     public void ShootFromWeapon()
     {
         Transform muzzle = weapons[current].transform;
-        GameObject shot = Instantiate(weapons[current].bullet, muzzle.position, muzzle.rotation) as GameObject;
+        GameObject shot = Instantiate(weapons[current].bullet, muzzle.position, muzzle.rotation);
         shot.GetComponent<Rigidbody>().AddForce(muzzle.forward * weapons[current].constantForceValue);
         SoundController.Instance.Shoot.Play();
     }
