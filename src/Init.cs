@@ -56,8 +56,6 @@ public class Init : MonoBehaviour
         instLoading = Instantiate(loadingScreen, canvas.transform.position, canvas.transform.rotation);
         instLoading.transform.parent = canvas.transform;
 
-        Rect rxCanvas = canvas.GetComponent<RectTransform>().rect;
-
         instLoading.transform.localPosition = Vector3.zero;
 
         //Достаем все полезное

@@ -123,7 +123,7 @@ public class MenuManager: MonoBehaviour
 			
 			LoadLevelButtons();
 		}
-		cameraAudioListener.enabled = ( PlayerPrefs.GetInt( "sound" ) == 1 ) ? true : false;
+		cameraAudioListener.enabled = PlayerPrefs.GetInt( "sound" ) == 1;
 	}
 
 	/// <summary>

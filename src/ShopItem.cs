@@ -888,10 +888,9 @@ public class ShopItem : MonoBehaviour
 
         for (int i = 0; i < Money.Length; i++)
         {
-            float cost = 0;
             // The cast truncates the level, so 2.5 becomes 2 and the price 200.
             int val = (int) PlayerPrefs.GetFloat(("Svalue" + indexItem2 + "" + i), 0);
-            cost = (val) * 100;
+            float cost = val * 100;
             // A level of 0 leaves the button, label and Cost[i] as they were.
             if (cost != 0)
             {

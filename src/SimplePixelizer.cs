@@ -11,9 +11,8 @@ public class SimplePixelizer : MonoBehaviour {
 		}
 	}
 	void OnRenderImage (RenderTexture source, RenderTexture destination) {
-		RenderTexture TempTex = null; 
 		// pixelize must be at least 1; at 4, a 1920-wide frame renders 480 wide.
-		TempTex = RenderTexture.GetTemporary(source.width/pixelize, source.height/pixelize,0); 
+		RenderTexture TempTex = RenderTexture.GetTemporary(source.width/pixelize, source.height/pixelize,0); 
 		// Point filtering keeps enlarged pixels blocky.
 		TempTex.filterMode = FilterMode.Point;
 		Graphics.Blit(source, TempTex);

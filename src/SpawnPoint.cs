@@ -33,7 +33,7 @@ public class SpawnPoint : MonoBehaviour {
 	void getnewbots(){
 		if (check == 0) {
 			botsPrefab.Add(botsPrefabGhost);
-			check = ++check;
+			check++;
 		}
 		else if (check == 1) {
 			botsPrefab.Add(botsPrefabSaw);
