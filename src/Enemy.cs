@@ -97,22 +97,22 @@ public class Enemy : MonoBehaviour {
 
     public void KillBot(){
 		
-		GameObject particle2 = Instantiate(ParticleDeath, transform.position, transform.rotation);
-		particle2.GetComponent<ParticleSystem>().startColor = color;
+		GameObject particle = Instantiate(ParticleDeath, transform.position, transform.rotation);
+		particle.GetComponent<ParticleSystem>().startColor = color;
 		Destroy(this.gameObject);
 		// The particle outlives the enemy and is destroyed after 2 s.
-		Destroy(particle2, 2);
+		Destroy(particle, 2);
 	}
 	void OnTriggerEnter(Collider col){
 		if (col.CompareTag("Player"))
 		{GameManager.Instance.lose=true;
 		col.tag="Legs";
 		GameManager.Instance.losetimer = 4;
-		GameObject particle2 = Instantiate(ParticleDeath, col.transform.position, col.transform.rotation);
-		particle2.GetComponent<ParticleSystem>().startColor = Color.red;
-		particle2.name = "PLRED";
+		GameObject particle = Instantiate(ParticleDeath, col.transform.position, col.transform.rotation);
+		particle.GetComponent<ParticleSystem>().startColor = Color.red;
+		particle.name = "PLRED";
 		col.gameObject.SetActive(false);
-		Destroy(particle2, 2);
+		Destroy(particle, 2);
 		// The body is now tagged "Legs", so the Legs check below must not run for it.
 		return;
 		}
@@ -120,10 +120,10 @@ public class Enemy : MonoBehaviour {
 		{
 		// Leaves the spawn list before it is destroyed.
 		sp.bots.Remove(this.gameObject);	
-		GameObject particle2 = Instantiate(ParticleDeath, col.transform.position, col.transform.rotation);
-		particle2.GetComponent<ParticleSystem>().startColor = Color.red;
+		GameObject particle = Instantiate(ParticleDeath, col.transform.position, col.transform.rotation);
+		particle.GetComponent<ParticleSystem>().startColor = Color.red;
 		Destroy(this.gameObject);
-		Destroy(particle2, 2);
+		Destroy(particle, 2);
 		}
 		if(col.CompareTag("Legs"))
 		{
@@ -132,21 +132,21 @@ public class Enemy : MonoBehaviour {
 			if(eType == EnemyType.Zombie)
 			{
 			sp.bots.Remove(this.gameObject);	
-			GameObject particle2 = Instantiate(ParticleDeath, col.transform.position, col.transform.rotation);
-			particle2.GetComponent<ParticleSystem>().startColor = color;
+			GameObject particle = Instantiate(ParticleDeath, col.transform.position, col.transform.rotation);
+			particle.GetComponent<ParticleSystem>().startColor = color;
 			GameManager.Instance.numberkills+=1;
 			GameManager.Instance.textScores.text=GameManager.Instance.numberkills.ToString();
 			Destroy(this.gameObject);
-			Destroy(particle2, 2);
+			Destroy(particle, 2);
 			}
 			else
 			{   GameManager.Instance.lose = true;
 			GameManager.Instance.losetimer = 4;
 			
-			GameObject particle2 = Instantiate(ParticleDeath, col.transform.position, col.transform.rotation);
-			particle2.GetComponent<ParticleSystem>().startColor = Color.red;
+			GameObject particle = Instantiate(ParticleDeath, col.transform.position, col.transform.rotation);
+			particle.GetComponent<ParticleSystem>().startColor = Color.red;
 			col.gameObject.SetActive(false);
-			Destroy(particle2, 2);
+			Destroy(particle, 2);
 			}
 
 		}

@@ -72,9 +72,9 @@ public class ShopItem : MonoBehaviour
         ShopItemMassive3[1] = GameObject.Find("Street");
         ShopItemMassive3[2] = GameObject.Find("Camp");
         ShopItemMassive3[3] = GameObject.Find("Pirate Island");
-        foreach (var VARIABLE in ShopItemMassive3)
+        foreach (var location in ShopItemMassive3)
         {
-            VARIABLE.SetActive(false);
+            location.SetActive(false);
         }
         ShopItemMassive3[indexItem3].SetActive(true);
         // Sized from the location array so LoadDataLoc has one slot per location.
@@ -171,7 +171,8 @@ public class ShopItem : MonoBehaviour
         {
             ShopItemMassive[i].gameObject.SetActive(false);
         }
-        // mag writes Cost[i] for every Money label, so both arrays must be the same length.
+        // UpdateUpgradeCosts writes Cost[i] for every Money label, so both arrays must be the same
+        // length.
         Cost = new float[Money.Length];
         // Must exist before firstload and play, because play's LoadData fills it.
         boughtmass = new int[ShopItemMassive.Length];
@@ -197,7 +198,7 @@ public class ShopItem : MonoBehaviour
         Sliders[2].value = Global.shopit[indexItem].thirdparam;
         Sliders[3].value = Global.shopit[indexItem].fourthparam;
         play();
-        mag();
+        UpdateUpgradeCosts();
         // Upgrade buttons for stats already at the slider maximum are hidden. All price labels
         // start hidden.
         for (int i = 0; i < Sliders.Length; i++)
@@ -349,7 +350,8 @@ public class ShopItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Upgrades stat i of the current weapon. Cost[i] comes from mag: stored level × 100.
+    /// Upgrades stat i of the current weapon. Cost[i] comes from UpdateUpgradeCosts: stored level ×
+    /// 100.
     /// </summary>
     public void buyUP(int i)
     {
@@ -363,7 +365,7 @@ public class ShopItem : MonoBehaviour
             Debug.Log("Svalue" + indexItem2 + "" + i + "    " + PlayerPrefs.GetFloat(("Svalue" + indexItem2 + "" + i)));
             Scoreadd = PlayerPrefs.GetInt("Score", 0);
             Score.text = Scoreadd.ToString();
-            mag();
+            UpdateUpgradeCosts();
         }
 
         // Runs even when the purchase failed, hiding the buttons of every maxed stat.
@@ -406,9 +408,9 @@ public class ShopItem : MonoBehaviour
         {
             PlayerPrefs.SetInt("firstload", 1);
             
-            // Keys are seeded per character index, but buyUP, UpdateSliders and mag read them per
-            // weapon index. Weapon indices at or past the character count have no seeded keys and
-            // read as 0.
+            // Keys are seeded per character index, but buyUP, UpdateSliders and UpdateUpgradeCosts read
+            // them per weapon index. Weapon indices at or past the character count have no seeded keys
+            // and read as 0.
             for (int i = 0; i < ShopItemMassive.Length; i++)
             {
                 // Mapping from slot to field: 0 thirdparam, 1 secondparam, 2 fourthparam, 3
@@ -479,7 +481,7 @@ public class ShopItem : MonoBehaviour
             Sliders[3].value = Global.shopit[indexItem2].fourthparam;
 
             UpdateSliders();
-            mag();
+            UpdateUpgradeCosts();
         }
         else if (Arrow == Arrows.Location)
         {
@@ -608,7 +610,7 @@ public class ShopItem : MonoBehaviour
             Sliders[3].value = Global.shopit[indexItem2].fourthparam;
 
             UpdateSliders();
-            mag();
+            UpdateUpgradeCosts();
         }
         else if (Arrow == Arrows.Location)
         {
@@ -876,7 +878,7 @@ public class ShopItem : MonoBehaviour
     /// <summary>
     /// Sliders are only raised to the stored level, never lowered.
     /// </summary>
-    void mag()
+    void UpdateUpgradeCosts()
     {
         for (int i = 0; i < Sliders.Length; i++)
         {

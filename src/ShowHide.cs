@@ -4,20 +4,20 @@ public class ShowHide : MonoBehaviour {
     public GameObject[] menu;//перечень меню
     public GameObject btn1;
     public GameObject btn2;
-    bool b;//проверка на активность окон
+    bool isMenuOpen;//проверка на активность окон
     int i;
 	// Update is called once per frame
 	void Update () {
         // Both buttons show while any menu is open. With no menu open, or an empty list, both are
         // hidden.
-        b = false;
+        isMenuOpen = false;
         foreach (GameObject m in menu){
             if (m.activeSelf)
             {
-                b = true;
+                isMenuOpen = true;
             }
         }
-        if (b)
+        if (isMenuOpen)
         {
             // The activeSelf checks avoid calling SetActive every frame.
             if (!btn1.activeSelf)

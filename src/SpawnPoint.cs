@@ -53,19 +53,19 @@ public class SpawnPoint : MonoBehaviour {
 			// Yields 0 to 99, so persent of 100 always spawns.
 			if (Random.RandomRange(0, 100)<persent){
 
-				GameObject st = Instantiate (botsPrefab [Random.RandomRange (0, botsPrefab.Count)],
+				GameObject bot = Instantiate (botsPrefab [Random.RandomRange (0, botsPrefab.Count)],
 				                transform.position, transform.rotation);
 				if (Rotations != Rotation.IsLeft){
 
-					st.GetComponentInChildren<Enemy>().rotationleft =true;
+					bot.GetComponentInChildren<Enemy>().rotationleft =true;
 				} else {
-					st.GetComponentInChildren<Enemy>().rotationleft =false;
+					bot.GetComponentInChildren<Enemy>().rotationleft =false;
 					}
 				// Integer overload, so speed is 2 or 3, never 4.
-				st.GetComponentInChildren<Enemy>().speed = Random.RandomRange(2, 4);
-				st.GetComponentInChildren<Enemy>().hitpoints += GameManager.Instance.difficult*5;
-				st.GetComponentInChildren<Enemy>().sp = this;
-				bots.Add (st);
+				bot.GetComponentInChildren<Enemy>().speed = Random.RandomRange(2, 4);
+				bot.GetComponentInChildren<Enemy>().hitpoints += GameManager.Instance.difficult*5;
+				bot.GetComponentInChildren<Enemy>().sp = this;
+				bots.Add (bot);
 
 			}
 			// Reset even after a failed roll.
